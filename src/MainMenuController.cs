@@ -87,7 +87,7 @@ public class MainMenuController : MonoBehaviour
     {
         SoundManager.Instance.PlayBtnClickSound();
         Application.Quit();
-        Ads_Analytics.Instance.ExitNoBtn_Analytics();
+        Ads_Analytics.Instance.ExitYesBtn_Analytics();
     }
 
     public void OnBtnNo()
@@ -95,7 +95,7 @@ public class MainMenuController : MonoBehaviour
         SoundManager.Instance.PlayBtnClickSound();
         exitPanel.SetActive(false);
         mainPanel.SetActive(true);
-        Ads_Analytics.Instance.ExitYesBtn_Analytics();
+        Ads_Analytics.Instance.ExitNoBtn_Analytics();
     }
 
     /// <summary>
