@@ -17,6 +17,7 @@ public static partial class Scenes
     {
         Engine.scenes[0] = Splash;
         Engine.scenes[1] = Menu;
+        Engine.scenes[2] = Gameplay;
     }
 
     public static GameObject Make(string name, Transform parent = null, bool active = true, string tag = "Untagged")
