@@ -105,7 +105,9 @@ public class VehicleTests : PlayTest
         Play("exit Back BayBack", "wait 1");
         Assert.False(Shown("ParkingBar"));
         Assert.Equal(0, Object.FindObjectOfType<GamePlayUIManager>().parkingProgressBar.fillAmount);
-        Play("enter Back BayBack", "wait 1.9");
+        Play("exit Front BayFront", "enter Back BayBack", "wait 1");
+        Assert.False(Shown("ParkingBar"));
+        Play("enter Front BayFront", "wait 1.9");
         Assert.False(Shown("LevelComplete"));
         Play("wait 0.2");
         Assert.True(Shown("LevelComplete"));
