@@ -97,7 +97,8 @@ namespace UnityEngine
         public static void Open(string path)
         {
             file = path;
-            foreach (var line in File.Exists(path) ? File.ReadAllLines(path) : new string[0])
+            // RemoveAds is a purchase, which only the store makes: the file can't grant it.
+            foreach (var line in (File.Exists(path) ? File.ReadAllLines(path) : new string[0]).Where(l => !l.StartsWith("RemoveAds=")))
             {
                 var parts = line.Split('=');
                 values[parts[0]] = int.Parse(parts[1]);
