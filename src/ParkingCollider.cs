@@ -1,8 +1,9 @@
 /*
  * Counts the objects carrying this collider's own tag that are inside it, in a count shared by
- * every ParkingCollider. While that count is 2, it fills the parking bar. A full bar calls the
- * ParkingManager, resets the count and destroys this collider's parent. Leaving lowers the count,
- * resets and hides the bar and stops the fill.
+ * every ParkingCollider and started at zero when one wakes. While that count is at least 2, it
+ * fills the parking bar. A full bar calls the ParkingManager, resets the count and destroys this
+ * collider's parent. Leaving lowers the count; once fewer than 2 remain, it resets and hides the
+ * bar and stops the fill.
  */
 using System.Collections;
 using UnityEngine;
@@ -13,17 +14,16 @@ public class ParkingCollider : MonoBehaviour
     private GamePlayUIManager gpuic;
     Coroutine lastCoroutine;
 
+    private void Awake()
+    {
+        count = 0;
+    }
+
     private void OnTriggerEnter(Collider other)
     {
         if (other.gameObject.tag == transform.tag)
         {            
             count++;
-            // Capped at 2 so that extra entries don't push the count past the value the fill loop
-            // waits for.
-            if (count > 2)
-            {
-                count = 2;
-            }
             Debug.Log("Count: "+count);
             if (count == 2)
             {
@@ -46,12 +46,12 @@ public class ParkingCollider : MonoBehaviour
             {
                 count = 0;
             }
-            if (gpuic)
+            if (gpuic && count < 2)
             {
                 gpuic.parkingProgressBar.fillAmount = 0;
                 gpuic.parkingProgressBar.transform.parent.gameObject.SetActive(false);                
             }
-            if (lastCoroutine != null)
+            if (lastCoroutine != null && count < 2)
             {
                 StopCoroutine(lastCoroutine);
             }
@@ -67,7 +67,7 @@ public class ParkingCollider : MonoBehaviour
         }
         gpuic.parkingProgressBar.transform.parent.gameObject.SetActive(true);
         // The loop ends as soon as an exit drops the count below 2.
-        while (count == 2 && gpuic)
+        while (count >= 2 && gpuic)
         {
             Debug.Log("progress: " + gpuic.parkingProgressBar.fillAmount);
             if (gpuic.parkingProgressBar.fillAmount>=1)

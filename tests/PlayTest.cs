@@ -6,7 +6,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +26,6 @@ public abstract class PlayTest
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         GameConstants.Paused = false;
-        typeof(ParkingCollider).GetField("count", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
         foreach (var pref in prefs)
         {
             PlayerPrefs.SetInt(pref.key, pref.value);

@@ -113,4 +113,15 @@ public class VehicleTests : PlayTest
         Assert.True(Shown("LevelComplete"));
         Assert.False(Shown("Bay"));
     }
+
+    [Fact]
+    public void ParkingHoldsWhileTwoStayInsideAndStartsAfreshAfterARestart()
+    {
+        StartLevel(2);
+        Play("enter Front BayFront", "enter Back BayBack", "enter Front BayBack", "exit Front BayBack", "wait 2.1");
+        Assert.True(Shown("LevelComplete"));
+        StartLevel(2);
+        Play("enter Front BayFront", "click Pause", "click Restart", "wait 4", "click Ok", "enter Back BayBack", "wait 1");
+        Assert.False(Shown("ParkingBar"));
+    }
 }
