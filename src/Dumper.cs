@@ -37,8 +37,8 @@ public class Dumper : MonoBehaviour
         RotateX(arm, horizontal_Arm, angle_ArmMax, angle_ArmMin);
 
         //BODY
-        float horizontal_Body = CrossPlatformInputManager.GetAxis("Vertical1");
-        RotateX(body, horizontal_Body, angle_bodyMax, angle_bodyMin);
+        float vertical_Body = CrossPlatformInputManager.GetAxis("Vertical1");
+        RotateX(body, vertical_Body, angle_bodyMax, angle_bodyMin);
     }
 
     #region Control  
